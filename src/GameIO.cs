@@ -1,0 +1,14 @@
+using UnityEngine;
+using MiniJSON;
+using UnityEngine.UI;
+
+public class GameIO {
+	public GameIO ()
+	{
+	}
+	
+	public void SaveKey( object key, object val )
+	{
+		
+	}
+}

@@ -1,0 +1,68 @@
+using UnityEngine;
+using System.Collections;
+
+public class AnimController : MonoBehaviour {
+	
+	public Animation animLevelSelect ;
+	public GameObject PlayLevel;
+	public UILabel LevelName;
+	public UILabel lblTarget;
+	public GameObject message;
+	public UILabel lblMessage;
+
+	public UISprite[] stars;
+
+	public int numberScene;
+	
+	/// <summary>
+	/// star sets that many of the three sprites to yellow, so it must not exceed the array length;
+	/// when star is positive the remaining sprites keep their current sprite.
+	/// </summary>
+	public void LevelSelectFaceIn(int level, string strRequest, string strTarget, int star) {
+		animLevelSelect.Play("LevelDetailFaceIn");
+		LevelName.text = "Level "+level.ToString();
+		this.numberScene = level;
+
+		if(star > 0) {
+			for(int i = 0; i < star; i++)
+				stars[i].spriteName = "star_yellow";
+		} else {
+			for(int i = 0; i < 3; i++)
+				stars[i].spriteName = "star_gray";
+		}
+
+		lblTarget.text = strTarget;
+		lblMessage.text = strRequest;
+		
+	}
+	
+	public void LevelSelectFaceOut() {
+		if(message.activeInHierarchy)
+			message.SetActive(false);
+
+		HideHint();
+		animLevelSelect.Play("LevelDetailFaceOut");
+	}
+	
+	public void LoadGamePlay () {
+		StartCoroutine("LoadGame");
+	}
+	
+	/// <summary>
+	/// The 0.5 s wait lets the fade-out animation play before the scene with build index
+	/// numberScene replaces this one.
+	/// </summary>
+	public IEnumerator LoadGame() {
+		LevelSelectFaceOut();
+		yield return new WaitForSeconds(0.5f);
+		Application.LoadLevel(numberScene);
+	}
+
+	public void ShowHint () {
+		animLevelSelect.Play("LevelInfoFaceIn");
+	}
+
+	public void HideHint () {
+		animLevelSelect.Play("LevelInfoFaceOut");
+	}
+}
