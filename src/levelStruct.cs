@@ -69,7 +69,7 @@ public class LevelStruct : ModelSerializer {
 	public override void Deserialize(Dictionary<string, object> dict)
 	{
 		Id = Parser.GetString (dict, "id");
-		Level = Parser.GetInt (dict, "level");
+		Level = Parser.GetInt (dict, "lv");
 		BoardWidth = Parser.GetInt (dict, "width");
 		BoardHeight = Parser.GetInt (dict, "height");
 		Size = Parser.GetFloat (dict, "size");

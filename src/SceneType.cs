@@ -1,0 +1,9 @@
+/// <summary>
+/// Scenes that Navigator loads by name.
+/// </summary>
+public enum SceneType
+{
+	None,
+	MainMenu,
+	Quest
+}
