@@ -9,6 +9,7 @@ public class GameIO {
 	
 	public void SaveKey( object key, object val )
 	{
-		
+		PlayerPrefs.SetString(key.ToString(), Json.Serialize(val));
+		PlayerPrefs.Save();
 	}
 }

@@ -63,9 +63,7 @@ public class LevelData : ModelSerializer
 	{
 		LevelIndex = Parser.GetInt (dict, "index");
 		Stars = Parser.GetInt (dict, "stars");
-		// best_score is read through GetInt, so only scores within int range come back into the
-		// long.
-		BestScore = Parser.GetInt (dict, "best_score");
+		BestScore = Parser.GetLong (dict, "best_score");
 		BestTime = Parser.GetFloat (dict, "best_time");
 	}
 	#endregion

@@ -183,6 +183,6 @@ public class QuestMapController : MonoBehaviour {
 	public static void UnlockLastedLevel()
 	{
 		var leverToUpdate = Storage.Instance.UserInfo.CurLevel - 1;
-		instance.levelItems [leverToUpdate].Show (leverToUpdate);
+		instance.levelItems [leverToUpdate].Show (leverToUpdate + 1);
 	}
 }

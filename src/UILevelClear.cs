@@ -36,7 +36,7 @@ public class UILevelClear : UIDialogBase {
         long scoreStep = 0;
         if (stars > 0)
         {
-            // Integer division drops the remainder, so with 1000 over 3 the label ends at 999.
+            // Integer division drops the remainder, so the last star counts up to the score itself.
             scoreStep = score / stars;
         }
 
@@ -44,14 +44,15 @@ public class UILevelClear : UIDialogBase {
         {
             objStars[i].SetActive(true);
             gm.audioScript.playSound(PlayFx.STAR_REWARD, i);
-            StartCoroutine("CountScore", scoreStep * (i + 1));
+            long stepScore = (i + 1 == stars) ? score : scoreStep * (i + 1);
+            StartCoroutine("CountScore", stepScore);
 
             yield return new WaitForSeconds(0.25f);
 
             // Stopping the counter and then setting the value makes the label land exactly on each
             // step, however far the count got in the time.
             StopCoroutine("CountScore");
-            curScore = scoreStep * (i + 1);
+            curScore = stepScore;
             lblScore.text = curScore.ToString();
         }
     }

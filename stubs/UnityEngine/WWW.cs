@@ -13,6 +13,7 @@ namespace UnityEngine
 	{
 		static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 		Task task;
+		int frame = Engine.frameCount;
 		byte[] data;
 		string err;
 
@@ -59,7 +60,8 @@ namespace UnityEngine
 			foreach (WWW w in pending) w.task.Wait(TimeSpan.FromSeconds(15));
 		}
 
-		public bool isDone { get { return task == null || task.IsCompleted; } }
+		// An answer comes no sooner than the second frame after the request, as over a network.
+		public bool isDone { get { return Engine.frameCount > frame + 1 && (task == null || task.IsCompleted); } }
 		public float progress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? err : null; } }
 		public byte[] bytes { get { return isDone ? data : null; } }
