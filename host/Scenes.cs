@@ -199,6 +199,7 @@ public static class Scenes
 		Add<LoadLevelList>("LoadLevelList");
 		Add<LoadMenu>("LoadMenu");
 		Add<ReloadGame>("ReloadGame");
+		Add<LevelLoader>("LevelLoader");
 		LevelCleared cleared = Add<LevelCleared>("LevelCleared");
 		cleared.lblScore = Label("Score", cleared.gameObject);
 		cleared.lblHightScore = Label("HighScore", cleared.gameObject);
