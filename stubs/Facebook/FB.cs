@@ -62,11 +62,12 @@ public static class FB
 			callback(text == null ? new FBResult(string.Empty, "no answer for " + path) : new FBResult(text, null));
 	}
 
-	// The invite dialog's outcome is apprequest.json.
+	// The invite dialog's outcome is apprequest.json; it answers on the next frame, once the call
+	// has returned, as a dialog the player closes would.
 	public static void AppRequest(string message, string[] to, List<object> filters, string[] excludeIds, int? maxRecipients, string data, string title, FacebookDelegate callback)
 	{
 		string text = read("apprequest.json");
 		if(callback != null)
-			callback(text == null ? new FBResult(string.Empty, "the request dialog is not available") : new FBResult(text.Trim(), null));
+			UnityEngine.Engine.After(0f, () => callback(text == null ? new FBResult(string.Empty, "the request dialog is not available") : new FBResult(text.Trim(), null)));
 	}
 }
