@@ -87,7 +87,8 @@ public static class Host
 		return System.Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 	}
 
-	// Prints the active objects as a tree with what a player would see.
+	// Prints the active objects as a tree with what a player would see, a dialog's depth and the
+	// clip an animation last played among it.
 	static void Show()
 	{
 		Console.WriteLine("scene " + Application.loadedLevelName + (Handheld.indicatorOn ? " [busy]" : ""));
@@ -109,6 +110,8 @@ public static class Host
 			if (c is UIButton) seen.Add("color=" + ((UIButton)c).defaultColor);
 			if (c is UITexture) seen.Add(HasImage(((UITexture)c).mainTexture as Texture2D) ? "[image]" : "[no image]");
 			if (c is UI2DSprite) seen.Add(((UI2DSprite)c).sprite2D != null && HasImage(((UI2DSprite)c).sprite2D.texture) ? "[image]" : "[no image]");
+			if (c is UIPanel) seen.Add("depth=" + ((UIPanel)c).depth);
+			if (c is Animation && ((Animation)c).played.Count > 0) seen.Add("playing=" + ((Animation)c).played.Last());
 			if (c is TextMesh) seen.Add("\"" + ((TextMesh)c).text + "\"");
 			if (c is GameManager && ((GameManager)c).board != null) seen.Add("board=" + ((GameManager)c).boardWidth + "x" + ((GameManager)c).boardHeight);
 		}

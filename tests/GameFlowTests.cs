@@ -176,15 +176,16 @@ public class GameFlowTests
 	{
 		Game g = new Game();
 		string[] s = Shows(Run(g, Play1, "call GameManagerPanel performPower 0,4", "wait 1", "click Pause", "wait 61", "show",
-			"call [DLG:Pause] Replay", "wait 0.5", "show", "click Pause", "click Resume", "wait 0.5", "show", "wait 60", "show"));
+			"call [DLG:Pause] Replay", "wait 0.5", "show", "click Pause", "wait 0.5", "click Resume", "show", "wait 0.5", "show", "wait 60", "show"));
 		Assert.Contains("[DLG:Pause]", s[1]);
 		Assert.DoesNotContain("[DLG:LevelFail]", s[1]);
 		Assert.Contains("Score \"450\"", s[1]);
 		Assert.StartsWith("Level_x", s[2]);
 		Assert.Contains("Score \"0\"", s[2]);
 		Assert.DoesNotContain("[DLG:Pause]", s[2]);
-		Assert.DoesNotContain("[DLG:Pause]", s[3]);
-		Assert.Contains("[DLG:LevelFail]", s[4]);
+		Assert.Contains("[DLG:Pause] depth=201 playing=PauseFaceOut", s[3]);
+		Assert.DoesNotContain("[DLG:Pause]", s[4]);
+		Assert.Contains("[DLG:LevelFail]", s[5]);
 		string menu = Run(g, Play1, "click Pause", "wait 0.5", "call [DLG:Pause] MainMenu", "wait 0.5", "show");
 		Assert.StartsWith("MainMenu", Shows(menu)[1]);
 		Assert.DoesNotContain("[DLG:Pause]", menu);
@@ -266,6 +267,8 @@ public class GameFlowTests
 			"call UIManager HideLastDialog", "wait 0.5", "show", "call UIManager ShowMessageDialog Sure? YES NO Hide", "show",
 			"click Message/btn2", "call UIManager ShowMessageDialog Done OK", "show", "click Message/btn3", "call UIManager Busy True", "show",
 			"call UIManager Busy False", "show"));
+		Assert.Contains("[DLG:Option] depth=201", s[1]);
+		Assert.Contains("[DLG:LevelList] depth=302", s[1]);
 		Assert.Contains("Cover", Node(s[1], "[DLG:LevelList]"));
 		Assert.DoesNotContain("Cover", Node(s[1], "[DLG:Option]"));
 		Assert.DoesNotContain("[DLG:LevelList]", s[2]);
@@ -325,10 +328,11 @@ public class GameFlowTests
 	public void BestScoreAboveIntRangeSurvivesARestart()
 	{
 		Game g = new Game();
-		Run(g, Play1, "click Pause", "call GameManagerPanel destroyInTime 0 0 0 2000000000", "call GameManagerPanel destroyInTime 1 0 0 1000000000",
-			"call [DLG:Pause] Hide", "wait 2");
+		string clear = Run(g, Play1, "click Pause", "call GameManagerPanel destroyInTime 0 0 0 2000000000", "call GameManagerPanel destroyInTime 1 0 0 1000000001",
+			"call [DLG:Pause] Hide", "wait 2", "show");
+		Assert.Contains("Score \"3000000001\"", Node(clear, "[DLG:LevelClear]"));
 		string dlg = Node(Run(g, Map, "click Levels/1", "wait 0.5", "show"), "[DLG:LevelPrepare]");
-		Assert.Contains("HighScore \"3000000000\"", dlg);
+		Assert.Contains("HighScore \"3000000001\"", dlg);
 		Stars(dlg, 3);
 	}
 

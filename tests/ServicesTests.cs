@@ -258,8 +258,12 @@ public class ServicesTests
 	[Fact]
 	public void LevelDetailPanelShowsTheLevelAndLoadsItsScene()
 	{
-		string[] s = Shows(LevelList(new Game(), "call AnimController LevelSelectFaceIn 3 msg 1500 2", "show", "call AnimController LevelSelectFaceIn 3 m 1 0",
-			"click ButtonController/Close", "show", "call AnimController LoadGamePlay", "wait 0.4", "show", "wait 0.2", "show"));
+		string[] s = Shows(LevelList(new Game(), "call AnimController LevelSelectFaceIn 3 msg 1500 2", "click ButtonController/Hint", "show",
+			"call AnimController LevelSelectFaceIn 3 m 1 0", "click ButtonController/Close", "show", "click ButtonController/Hint", "show",
+			"call AnimController LoadGamePlay", "wait 0.4", "show", "wait 0.2", "show"));
+		Assert.Contains("AnimController playing=LevelInfoFaceOut", s[0]);
+		Assert.Contains("AnimController playing=LevelDetailFaceOut", s[1]);
+		Assert.Contains("AnimController playing=LevelInfoFaceIn", s[2]);
 		Assert.Contains("LevelName \"Level 3\"", s[0]);
 		Assert.Contains("Target \"1500\"", s[0]);
 		Assert.Contains("Label \"msg\"", s[0]);
@@ -267,8 +271,8 @@ public class ServicesTests
 		Assert.DoesNotContain("Star3 sprite=star_yellow", s[0]);
 		Assert.Contains("Star1 sprite=star_gray", s[1]);
 		Assert.DoesNotContain("Label \"m\"", s[1]);
-		Assert.StartsWith("scene LevelList", s[2]);
-		Assert.StartsWith("scene Update", s[3]);
+		Assert.StartsWith("scene LevelList", s[3]);
+		Assert.StartsWith("scene Update", s[4]);
 	}
 
 	[Fact]
