@@ -151,7 +151,7 @@ public class AnimPlayer
 }
 
 public enum PlayFx { ARROWFX, STAR_REWARD }
-public enum animType { ARROWV, ARROWH, ARROWVH }
+public enum animType { ARROWV, ARROWVH }
 public enum ComboType { Nice, Cool, Perfect, Awesome, Fantastic }
 public enum soundButtonType { music, sfx }
 

@@ -23,35 +23,7 @@ public class PieceDefinition : MonoBehaviour
 	}
 }
 
+// The callers only ask whether the other piece of a match is a horizontal arrow.
 public class HorizontalPiece : PieceDefinition
 {
-	public override bool performPower(int[] arrayRef)
-	{
-		doPowerHorizontal(arrayRef);
-		return false;
-	}
-
-	public override bool matchConditions(int xPos, int yPos, List<Board> linkedCubesX, List<Board> linkedCubesY)
-	{
-		if(linkedCubesY.Count > 2) {
-			gm.board[xPos, yPos].convertToSpecial(this);
-			gm.board[xPos, yPos].panelHit();
-			StartCoroutine(gm.lockJustCreated(xPos, yPos, 0.3f));
-			return true;
-		}
-		return false;
-	}
-
-	// Clears the row outward from pos, 0.1 s a step, 50 points a piece.
-	public void doPowerHorizontal(int[] pos)
-	{
-		gm.audioScript.playSound(PlayFx.ARROWFX, -1);
-		gm.animScript.doAnim(animType.ARROWH, pos[0], pos[1]);
-		for(int x = 0; x < gm.boardWidth; x++) {
-			if(pos[0] - x >= 0)
-				StartCoroutine(gm.destroyInTime(pos[0] - x, pos[1], 0.1f * x, 50));
-			if(pos[0] + x < gm.boardWidth)
-				StartCoroutine(gm.destroyInTime(pos[0] + x, pos[1], 0.1f * x, 50));
-		}
-	}
 }
