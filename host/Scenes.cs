@@ -218,16 +218,16 @@ public static class Scenes
 		Add<FXTracker>("Sfx", sound).IamA = soundButtonType.sfx;
 	}
 
-	static UIPanel Dialog<T>(string name) where T : Component
+	static T Dialog<T>(string name) where T : Component
 	{
-		GameObject go = Obj(name);
-		go.AddComponent<T>();
-		return go.AddComponent<UIPanel>();
+		T dlg = Add<T>(name);
+		dlg.gameObject.AddComponent<UIPanel>();
+		return dlg;
 	}
 
 	static GameObject Option()
 	{
-		UIOption dlg = Dialog<UIOption>("Option").GetComponent<UIOption>();
+		UIOption dlg = Dialog<UIOption>("Option");
 		dlg.toggleBGM = Toggle("Music", dlg.gameObject);
 		dlg.toggleSFX = Toggle("Sound", dlg.gameObject);
 		Button("Close", dlg.gameObject, dlg, "Hide");
@@ -238,15 +238,16 @@ public static class Scenes
 	static UIToggle Toggle(string name, GameObject parent)
 	{
 		UIToggle toggle = Add<UIToggle>(name, parent);
-		toggle.gameObject.AddComponent<UIButton>().tweenTarget = Add<UISprite>("Check", toggle.gameObject).gameObject;
-		toggle.GetComponent<UIButton>().tweenTarget.GetComponent<UISprite>().spriteName = "check";
+		UISprite check = Add<UISprite>("Check", toggle.gameObject);
+		check.spriteName = "check";
+		toggle.gameObject.AddComponent<UIButton>().tweenTarget = check.gameObject;
 		toggle.gameObject.AddComponent<ToggleCheck>();
 		return toggle;
 	}
 
 	static GameObject LevelPrepare()
 	{
-		UILevelPrepare dlg = Dialog<UILevelPrepare>("LevelPrepare").GetComponent<UILevelPrepare>();
+		UILevelPrepare dlg = Dialog<UILevelPrepare>("LevelPrepare");
 		dlg.stars = Stars(dlg.gameObject);
 		dlg.lblTarget = Label("Target", dlg.gameObject);
 		dlg.lblHighScore = Label("HighScore", dlg.gameObject);
@@ -257,7 +258,7 @@ public static class Scenes
 
 	static GameObject LevelClear()
 	{
-		UILevelClear dlg = Dialog<UILevelClear>("LevelClear").GetComponent<UILevelClear>();
+		UILevelClear dlg = Dialog<UILevelClear>("LevelClear");
 		dlg.objStars = Stars(dlg.gameObject);
 		dlg.lblScore = Label("Score", dlg.gameObject);
 		Button("Replay", dlg.gameObject, dlg, "Replay");
@@ -267,7 +268,7 @@ public static class Scenes
 
 	static GameObject LevelFail()
 	{
-		UILevelFailed dlg = Dialog<UILevelFailed>("LevelFail").GetComponent<UILevelFailed>();
+		UILevelFailed dlg = Dialog<UILevelFailed>("LevelFail");
 		Button("Replay", dlg.gameObject, dlg, "Replay");
 		Button("LevelList", dlg.gameObject, dlg, "LevelList");
 		return dlg.gameObject;
@@ -275,7 +276,7 @@ public static class Scenes
 
 	static GameObject Pause()
 	{
-		UIPause dlg = Dialog<UIPause>("Pause").GetComponent<UIPause>();
+		UIPause dlg = Dialog<UIPause>("Pause");
 		Animation anim = dlg.gameObject.AddComponent<Animation>();
 		Button("Resume", dlg.gameObject, dlg, "Hide").gameObject.AddComponent<ResumeGames>().PauseDialog = anim;
 		Button("Replay", dlg.gameObject, dlg, "Replay");
@@ -285,7 +286,7 @@ public static class Scenes
 
 	static GameObject InviteFriends()
 	{
-		UIInviteFriends dlg = Dialog<UIInviteFriends>("InviteFriends").GetComponent<UIInviteFriends>();
+		UIInviteFriends dlg = Dialog<UIInviteFriends>("InviteFriends");
 		dlg.friendUIs = Enumerable.Range(1, 8).Select(i => {
 			UIFriendItem row = Add<UIFriendItem>("Friend" + i, dlg.gameObject);
 			row.avatar = Add<UITexture>("Avatar", row.gameObject);
@@ -299,7 +300,7 @@ public static class Scenes
 
 	static GameObject LevelListDialog()
 	{
-		UILevelList dlg = Dialog<UILevelList>("LevelList").GetComponent<UILevelList>();
+		UILevelList dlg = Dialog<UILevelList>("LevelList");
 		dlg.root = Obj("Items", dlg.gameObject);
 		Obj("Level0", dlg.root);
 		dlg.lvItemPreb = Engine.Prefab("LevelItem", () => {

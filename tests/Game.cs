@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Text.Json;
 
 public class Game
 {
@@ -39,6 +40,13 @@ public class Game
 	}
 
 	public string Prefs { get { return File.ReadAllText(Path.Combine(Data, "prefs.json")); } }
+
+	/// <summary>The value kept under the key in PlayerPrefs, as text; null when there is none.</summary>
+	public string Pref(string key)
+	{
+		JsonElement e;
+		return JsonDocument.Parse(Prefs).RootElement.TryGetProperty(key, out e) ? e.ToString() : null;
+	}
 
 	/// <summary>Writes a file of the Facebook stand-in's folder for this game.</summary>
 	public void Facebook(string file, string text)

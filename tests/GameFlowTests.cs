@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.Json;
 using Xunit;
 
 public class GameFlowTests
@@ -50,12 +49,6 @@ public class GameFlowTests
 		return string.Join("\n", found);
 	}
 
-	static string Pref(Game g, string key)
-	{
-		JsonElement e;
-		return JsonDocument.Parse(g.Prefs).RootElement.TryGetProperty(key, out e) ? e.ToString() : null;
-	}
-
 	static void Stars(string node, int stars)
 	{
 		for (int i = 1; i <= 3; i++) Assert.True(node.Contains("Star" + i) == i <= stars, "Star" + i + " in " + node);
@@ -68,11 +61,11 @@ public class GameFlowTests
 		string[] s = Shows(Run(g, "show", Invite, "show"));
 		Assert.Contains("Coin \"Coin: 0\"", s[1]);
 		Assert.Contains("Coin \"Coin: 1000\"", s[2]);
-		string user = Pref(g, "udata");
+		string user = g.Pref("udata");
 		Assert.Contains("\"curlv\":1", user);
-		Assert.Contains("\"index\":1", Pref(g, "1"));
+		Assert.Contains("\"index\":1", g.Pref("1"));
 		Assert.Contains("Coin \"Coin: 1000\"", g.Run("show"));
-		Assert.Equal(user, Pref(g, "udata"));
+		Assert.Equal(user, g.Pref("udata"));
 	}
 
 	[Fact]
@@ -86,8 +79,8 @@ public class GameFlowTests
 		Assert.Contains("[on]", Node(s[1], "Sound"));
 		Assert.Contains("[off]", Node(s[2], "Music"));
 		Assert.Contains("Check sprite=check", Node(s[2], "Music"));
-		Assert.Equal("0", Pref(g, "bgm"));
-		Assert.Equal("1", Pref(g, "sfx"));
+		Assert.Equal("0", g.Pref("bgm"));
+		Assert.Equal("1", g.Pref("sfx"));
 		Assert.Contains("[on]", Node(s[3], "Sound"));
 		Assert.Contains("[off]", Node(s[3], "Music"));
 	}
@@ -138,9 +131,9 @@ public class GameFlowTests
 		Assert.Contains("Level is unlocked!", s[2]);
 		Assert.Contains("2 color=white", Node(s[2], "2"));
 		Assert.Contains("Label \"2\"", Node(s[2], "2"));
-		Assert.Contains("\"curlv\":2", Pref(g, "udata"));
-		Assert.Contains("\"coin\":0", Pref(g, "udata"));
-		Assert.Contains("\"index\":2", Pref(g, "2"));
+		Assert.Contains("\"curlv\":2", g.Pref("udata"));
+		Assert.Contains("\"coin\":0", g.Pref("udata"));
+		Assert.Contains("\"index\":2", g.Pref("2"));
 		Assert.DoesNotContain("lblMessage", s[3]);
 		Assert.Contains("Target \"1000\"", Node(s[3], "[DLG:LevelPrepare]"));
 	}
@@ -155,7 +148,7 @@ public class GameFlowTests
 		Assert.DoesNotContain("btn1", s[1]);
 		Assert.DoesNotContain("lblMessage", s[2]);
 		Assert.Contains("2 color=gray", Node(s[2], "2"));
-		Assert.Null(Pref(g, "2"));
+		Assert.Null(g.Pref("2"));
 	}
 
 	[Fact]
@@ -166,9 +159,9 @@ public class GameFlowTests
 		Assert.Contains("lblMessage \"Please unlock previous level before unlock this level!\"", s[1]);
 		Assert.DoesNotContain("lblMessage", s[2]);
 		Assert.Contains("2 color=gray", Node(s[2], "2"));
-		Assert.Contains("\"curlv\":1", Pref(g, "udata"));
-		Assert.Contains("\"coin\":1000", Pref(g, "udata"));
-		Assert.Null(Pref(g, "2"));
+		Assert.Contains("\"curlv\":1", g.Pref("udata"));
+		Assert.Contains("\"coin\":1000", g.Pref("udata"));
+		Assert.Null(g.Pref("2"));
 	}
 
 	[Fact]
@@ -200,10 +193,10 @@ public class GameFlowTests
 		string dlg = Node(s[1], "[DLG:LevelClear]");
 		Stars(dlg, 1);
 		Assert.Contains("Score \"500\"", dlg);
-		Assert.Contains("\"stars\":1", Pref(g, "1"));
-		Assert.Contains("\"best_score\":500", Pref(g, "1"));
-		Assert.Contains("\"curlv\":2", Pref(g, "udata"));
-		Assert.Contains("\"index\":2", Pref(g, "2"));
+		Assert.Contains("\"stars\":1", g.Pref("1"));
+		Assert.Contains("\"best_score\":500", g.Pref("1"));
+		Assert.Contains("\"curlv\":2", g.Pref("udata"));
+		Assert.Contains("\"index\":2", g.Pref("2"));
 		Assert.StartsWith("Quest", s[2]);
 		Assert.Contains("my_avatar", Node(s[2], "1"));
 		Assert.Contains("UnlockFX", Node(s[2], "2"));
@@ -225,8 +218,8 @@ public class GameFlowTests
 		Assert.DoesNotContain("[DLG:LevelFail]", s[2]);
 		Assert.StartsWith("Quest", s[3]);
 		Assert.Contains("2 color=gray", Node(s[3], "2"));
-		Assert.Contains("\"curlv\":1", Pref(g, "udata"));
-		Assert.Null(Pref(g, "2"));
+		Assert.Contains("\"curlv\":1", g.Pref("udata"));
+		Assert.Null(g.Pref("2"));
 	}
 
 	[Fact]
@@ -298,9 +291,9 @@ public class GameFlowTests
 			"call QuestMap MainMenu", "wait 0.1", "call UIManager ShowDialog LevelList", "wait 0.5", "show"));
 		string dlg = Node(s[1], "[DLG:LevelClear]");
 		Stars(dlg, stars);
-		Assert.Equal((columns * 450).ToString(), Pref(g, "score"));
-		Assert.Contains("Score \"" + Pref(g, "score") + "\"", dlg);
-		Assert.Contains("\"stars\":" + stars, Pref(g, "1"));
+		Assert.Equal((columns * 450).ToString(), g.Pref("score"));
+		Assert.Contains("Score \"" + g.Pref("score") + "\"", dlg);
+		Assert.Contains("\"stars\":" + stars, g.Pref("1"));
 		Stars(Node(s[3], "Level1"), stars);
 		Assert.DoesNotContain("Locked", Node(s[3], "Level2"));
 		for (int i = 1; i <= 3; i++) Assert.Equal(i == stars, Node(s[2], "1").Contains("Star" + i));
@@ -315,10 +308,10 @@ public class GameFlowTests
 		string dlg = Node(s[1], "[DLG:LevelClear]");
 		Stars(dlg, 1);
 		Assert.Contains("Score \"900\"", dlg);
-		Assert.Contains("\"stars\":2", Pref(g, "1"));
-		Assert.Contains("\"best_score\":1350", Pref(g, "1"));
-		Assert.Contains("\"curlv\":2", Pref(g, "udata"));
-		Assert.Null(Pref(g, "3"));
+		Assert.Contains("\"stars\":2", g.Pref("1"));
+		Assert.Contains("\"best_score\":1350", g.Pref("1"));
+		Assert.Contains("\"curlv\":2", g.Pref("udata"));
+		Assert.Null(g.Pref("3"));
 		string cleared = Node(s[2], "LevelCleared");
 		Assert.Contains("Score \"900\"", cleared);
 		Assert.Contains("HighScore \"1350\"", cleared);
@@ -345,8 +338,8 @@ public class GameFlowTests
 		string[] s = Shows(o);
 		Assert.Contains("Please unlock previous level before unlock this level!", s[1]);
 		Assert.Contains("Level is unlocked!", s[2]);
-		Assert.Contains("\"curlv\":2", Pref(g, "udata"));
-		Assert.Contains("\"coin\":0", Pref(g, "udata"));
+		Assert.Contains("\"curlv\":2", g.Pref("udata"));
+		Assert.Contains("\"coin\":0", g.Pref("udata"));
 		Assert.StartsWith("Quest", s[3]);
 		Assert.Contains("2 color=white", Node(s[3], "2"));
 	}

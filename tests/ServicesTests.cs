@@ -30,12 +30,6 @@ public class ServicesTests
 		return text.Substring(i, text.IndexOf(to, i) - i);
 	}
 
-	static string Pref(Game g, string key)
-	{
-		JsonElement e;
-		return JsonDocument.Parse(g.Prefs).RootElement.TryGetProperty(key, out e) ? e.ToString() : null;
-	}
-
 	static int FreePort()
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);
@@ -98,11 +92,11 @@ public class ServicesTests
 			Assert.Contains("Bar progress=1", s[1]);
 			Assert.Contains("Update is completed!", s[1]);
 			Assert.StartsWith("scene MainMenu", s[2]);
-			Assert.Equal("2", Pref(g, "rv"));
-			Assert.Equal("27", Pref(g, "max"));
-			Assert.Contains("\"lv\":26", Pref(g, "lv_src_26"));
-			Assert.Contains("\"target_score\":13000", Pref(g, "lv_src_26"));
-			Assert.Contains("\"target_score\":13500", Pref(g, "lv_src_27"));
+			Assert.Equal("2", g.Pref("rv"));
+			Assert.Equal("27", g.Pref("max"));
+			Assert.Contains("\"lv\":26", g.Pref("lv_src_26"));
+			Assert.Contains("\"target_score\":13000", g.Pref("lv_src_26"));
+			Assert.Contains("\"target_score\":13500", g.Pref("lv_src_27"));
 			Assert.DoesNotContain("lblMessage", g.Run("wait 0.2", "show"));
 		}
 	}
@@ -116,8 +110,8 @@ public class ServicesTests
 			string[] s = Shows(g.Run("wait 0.2", "click btn1", "call DownloadProgress CancelUpdate", "wait 0.5", "show", "click btn3", "wait 0.1", "show"));
 			Assert.Contains("Update is manual cancelled!", s[0]);
 			Assert.StartsWith("scene MainMenu", s[1]);
-			Assert.Equal("1", Pref(g, "rv"));
-			Assert.Null(Pref(g, "lv_src_27"));
+			Assert.Equal("1", g.Pref("rv"));
+			Assert.Null(g.Pref("lv_src_27"));
 			s = Shows(g.Run("wait 0.2", "show", "click btn2", "show"));
 			Assert.Contains("New level is available!", s[0]);
 			Assert.DoesNotContain("lblMessage", s[1]);
@@ -132,9 +126,9 @@ public class ServicesTests
 			"lv_5", Lv(5), "lv_26", Lv(26), "lv_27", "[27]"))
 		{
 			Assert.Contains("Update is completed!", g.Run("wait 0.2", "click btn1", "wait 1", "show"));
-			Assert.Equal("3", Pref(g, "rv"));
-			Assert.Equal("28", Pref(g, "max"));
-			Assert.Contains("\"target_score\":13000", Pref(g, "lv_src_26"));
+			Assert.Equal("3", g.Pref("rv"));
+			Assert.Equal("28", g.Pref("max"));
+			Assert.Contains("\"target_score\":13000", g.Pref("lv_src_26"));
 			Assert.Equal(new[] { "lv_src_26" }, JsonDocument.Parse(g.Prefs).RootElement.EnumerateObject().Select(p => p.Name).Where(n => n.StartsWith("lv_src_")));
 		}
 	}
@@ -154,7 +148,7 @@ public class ServicesTests
 		string[] s = Shows(g.Run("show", "click FBLogin", "wait 1", "show"));
 		Assert.Contains("Login and play with friend!", s[0]);
 		Assert.Contains("Invite friend and get reward!", s[1]);
-		Assert.Contains("\"id\":\"1001\"", Pref(g, "udata"));
+		Assert.Contains("\"id\":\"1001\"", g.Pref("udata"));
 		Assert.Contains("Name \"Anna\"", s[1]);
 		Assert.Contains("Name \"Chloe\"", s[1]);
 		Assert.Contains("Name \"???\"", s[1]);
@@ -194,7 +188,7 @@ public class ServicesTests
 		string[] s = Shows(g.Run("click FBLogin", "wait 1", "click Friend1", "wait 0.5", "show", "click btn3", "click Friend1", "show",
 			"click btn3", "call [DLG:InviteFriends] Refresh", "wait 0.5", "show", "click [DLG:InviteFriends]/Close", "wait 0.5", "show"));
 		Assert.Contains("Coin: 1000", s[0]);
-		Assert.Equal("[\"2001\"]", Pref(g, "invited_friends"));
+		Assert.Equal("[\"2001\"]", g.Pref("invited_friends"));
 		Assert.Contains("Cannot invite user more than one times!", s[1]);
 		Assert.DoesNotContain("Anna", s[2]);
 		Assert.Contains("Name \"Ben\"", s[2]);
@@ -209,7 +203,7 @@ public class ServicesTests
 		Assert.Equal(2, Regex.Matches(o, "cancelled").Count);
 		Assert.DoesNotContain("Cannot invite", o);
 		Assert.Contains("Coin: 0", o);
-		Assert.Equal("[]", Pref(g, "invited_friends"));
+		Assert.Equal("[]", g.Pref("invited_friends"));
 	}
 
 	[Fact]
@@ -218,7 +212,7 @@ public class ServicesTests
 		Game g = FbGame(null);
 		string o = g.Run("click FBLogin", "wait 1", "click Friend1", "wait 0.5", "show");
 		Assert.Contains("Coin: 0", o);
-		Assert.Equal("[]", Pref(g, "invited_friends"));
+		Assert.Equal("[]", g.Pref("invited_friends"));
 	}
 
 	[Fact]
@@ -317,9 +311,9 @@ public class ServicesTests
 	{
 		Game g = new Game();
 		LevelList(g, "click Music");
-		Assert.Equal("0", Pref(g, "bgm"));
+		Assert.Equal("0", g.Pref("bgm"));
 		LevelList(g, "click Music");
-		Assert.Equal("1", Pref(g, "bgm"));
+		Assert.Equal("1", g.Pref("bgm"));
 	}
 
 	[Fact]
