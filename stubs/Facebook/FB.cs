@@ -1,5 +1,5 @@
 // Stands in for the Facebook SDK for Unity (sign-in, Graph API, app requests): answers come from
-// the files of the folder named by FB_FOLDER (default stubs/facebook, from the working directory).
+// the files of the folder named by FB_FOLDER (default stubs/Facebook/sample, from the working directory).
 using System.Collections.Generic;
 using System.IO;
 
@@ -28,7 +28,7 @@ public static class FB
 	{
 		get {
 			string f = System.Environment.GetEnvironmentVariable("FB_FOLDER");
-			return string.IsNullOrEmpty(f) ? "stubs/facebook" : f;
+			return string.IsNullOrEmpty(f) ? "stubs/Facebook/sample" : f;
 		}
 	}
 
