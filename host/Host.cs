@@ -28,19 +28,27 @@ public static class Host
 		{
 			string[] words = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0) continue;
-			if (words[0] == "wait")
+			try
 			{
-				float until = Time.time + float.Parse(words[1], CultureInfo.InvariantCulture) - Engine.FrameTime / 2;
-				while (Time.time < until) Engine.RunFrame();
-				continue;
+				if (words[0] == "wait")
+				{
+					float until = Time.time + float.Parse(words[1], CultureInfo.InvariantCulture) - Engine.FrameTime / 2;
+					while (Time.time < until) Engine.RunFrame();
+					continue;
+				}
+				GameObject go = words.Length > 1 ? GameObject.Find(words[1]) : null;
+				if (words[0] == "show") Show();
+				else if (go == null) Console.WriteLine("no active object " + (words.Length > 1 ? words[1] : "named"));
+				else if (words[0] == "click") Click(go);
+				else if (words[0] == "call" && words.Length > 2) Call(go, words[2], words.Skip(3).ToArray());
+				else Console.WriteLine("unknown command: " + line);
+				Engine.RunFrame();
 			}
-			GameObject go = words.Length > 1 ? GameObject.Find(words[1]) : null;
-			if (words[0] == "show") Show();
-			else if (go == null) Console.WriteLine("no active object " + (words.Length > 1 ? words[1] : "named"));
-			else if (words[0] == "click") Click(go);
-			else if (words[0] == "call" && words.Length > 2) Call(go, words[2], words.Skip(3).ToArray());
-			else Console.WriteLine("unknown command: " + line);
-			Engine.RunFrame();
+			catch (Exception e)
+			{
+				// As the engine does when a script throws, then the next command.
+				Console.WriteLine("Error: " + (e is TargetInvocationException ? e.InnerException : e).Message);
+			}
 		}
 		return 0;
 	}
