@@ -1,7 +1,7 @@
 // Stand-in for the LeanTween tweening library: scale only, handed to the iTween stand-in.
 using UnityEngine;
 
-public enum LeanTweenType { linear, easeOutBounce }
+public enum LeanTweenType { easeOutBounce }
 
 public static class LeanTween
 {

@@ -93,7 +93,7 @@ public class Board
 	public int panelHits;
 	public int locks;					// running lockJustCreated calls; the piece stays while > 0
 
-	public Board()
+	public Board()		// the host's `call` makes List<Board> arguments with it
 	{
 	}
 

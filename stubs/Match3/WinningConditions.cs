@@ -1,5 +1,7 @@
 // Stands in for the match-3 framework's WinningConditions: the level's clock and target score,
-// which end the level once and hand the result to the game.
+// which end the level once and hand the result to the game. On a clear it also saves the level's
+// stars and best score, opens the next level when this was the furthest one, and leaves `score` and
+// `levelIndex` in PlayerPrefs for LevelCleared; when time runs out it shows LevelFail.
 using UnityEngine;
 
 public class WinningConditions : MonoBehaviour

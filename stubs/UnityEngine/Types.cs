@@ -89,7 +89,7 @@ namespace UnityEngine
 		public static Camera main { get { return (Camera)Object.FindObjectOfType(typeof(Camera)); } }
 	}
 
-	public enum AndroidActivityIndicatorStyle { DontShow, Large, InversedLarge, Small, InversedSmall }
+	public enum AndroidActivityIndicatorStyle { Large }
 
 	public static class Handheld
 	{
