@@ -1,12 +1,15 @@
 // Runs the host program in its own process, as a player would: commands on standard input, what
-// it prints back. Each run gets its own data folder, so no two tests share PlayerPrefs.
+// it prints back. Each game gets its own data folder, so no two tests share PlayerPrefs; the
+// folder goes when the game is disposed.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text.Json;
+using System.Threading.Tasks;
+using Xunit;
 
-public class Game
+public class Game : IDisposable
 {
 	public readonly string Data = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
 	public readonly Dictionary<string, string> Env = new Dictionary<string, string>();
@@ -33,10 +36,19 @@ public class Game
 		{
 			p.StandardInput.Write(string.Join("\n", commands) + "\nquit\n");
 			p.StandardInput.Close();
-			string output = p.StandardOutput.ReadToEnd();
-			p.WaitForExit();
-			return output;
+			Task<string> output = p.StandardOutput.ReadToEndAsync();
+			if (!p.WaitForExit(60000))
+			{
+				p.Kill(true);
+				Assert.Fail("the host had not exited after 60 s; it printed:\n" + output.Result);
+			}
+			return output.Result;
 		}
+	}
+
+	public void Dispose()
+	{
+		Directory.Delete(Data, true);
 	}
 
 	public string Prefs { get { return File.ReadAllText(Path.Combine(Data, "prefs.json")); } }

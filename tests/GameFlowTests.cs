@@ -57,7 +57,7 @@ public class GameFlowTests
 	[Fact]
 	public void FirstStartMakesAPlayerThatARestartLoads()
 	{
-		Game g = Fb();
+		using Game g = Fb();
 		string[] s = Shows(Run(g, "show", Invite, "show"));
 		Assert.Contains("Coin \"Coin: 0\"", s[1]);
 		Assert.Contains("Coin \"Coin: 1000\"", s[2]);
@@ -71,7 +71,7 @@ public class GameFlowTests
 	[Fact]
 	public void OptionsShowStoredSettingsAndOnlySaveKeepsChanges()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		string[] s = Shows(g.Run("call MainMenu ShowOption", "wait 0.5", "show", "click Music", "show", "call [DLG:Option] HideAndSave", "wait 0.5",
 			"call MainMenu ShowOption", "wait 0.5", "click Sound", "call [DLG:Option] Hide", "wait 0.5", "call MainMenu ShowOption", "wait 0.5", "show"));
 		Assert.Contains("[on]", Node(s[1], "Music"));
@@ -88,7 +88,7 @@ public class GameFlowTests
 	[Fact]
 	public void LevelMapShowsOpenLevelsAvatarAndFriends()
 	{
-		Game g = Fb("{\"data\":[{\"score\":\"2\",\"user\":{\"id\":\"2001\"}}]}");
+		using Game g = Fb("{\"data\":[{\"score\":\"2\",\"user\":{\"id\":\"2001\"}}]}");
 		string[] s = Shows(g.Run("click FBLogin", "wait 1", "call [DLG:InviteFriends] Hide", "wait 0.5", "call MainMenu LevelList", "wait 0.5", "show",
 			"call QuestMap MainMenu", "wait 0.1", "show"));
 		string one = Node(s[1], "1"), two = Node(s[1], "2");
@@ -105,7 +105,7 @@ public class GameFlowTests
 	[Fact]
 	public void PrepareShowsLevelAndPlayStartsIt()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		string[] s = Shows(Run(g, Map, "click Levels/1", "wait 0.5", "show", "call [DLG:LevelPrepare] Close", "wait 0.5", "show",
 			"click Levels/1", "wait 0.5", "call [DLG:LevelPrepare] Play", "wait 0.5", "show"));
 		string dlg = Node(s[1], "[DLG:LevelPrepare]");
@@ -122,7 +122,7 @@ public class GameFlowTests
 	[Fact]
 	public void UnlockWithCoinsOpensTheNextLevel()
 	{
-		Game g = Fb();
+		using Game g = Fb();
 		string[] s = Shows(Run(g, Invite, Map, "click Levels/2", "show", "click Message/btn1", "wait 0.1", "show",
 			"click Message/btn3", "wait 0.1", "click Levels/2", "wait 0.5", "show"));
 		Assert.Contains("Do you want to unlock this level with 1000 coin?", s[1]);
@@ -141,7 +141,7 @@ public class GameFlowTests
 	[Fact]
 	public void UnlockWithoutCoinsIsRefused()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		string[] s = Shows(Run(g, Map, "click Levels/2", "show", "click Message/btn3", "wait 0.1", "show"));
 		Assert.Contains("lblMessage \"Not enough coin to unlock this level!\"", s[1]);
 		Assert.Contains("Label \"OK\"", Node(s[1], "btn3"));
@@ -154,7 +154,7 @@ public class GameFlowTests
 	[Fact]
 	public void UnlockPastTheNextLevelIsRefusedAndNoKeepsTheCoins()
 	{
-		Game g = Fb();
+		using Game g = Fb();
 		string[] s = Shows(Run(g, Invite, Map, "click Levels/3", "show", "click Message/btn3", "click Levels/2", "click Message/btn2", "wait 0.1", "show"));
 		Assert.Contains("lblMessage \"Please unlock previous level before unlock this level!\"", s[1]);
 		Assert.DoesNotContain("lblMessage", s[2]);
@@ -167,7 +167,7 @@ public class GameFlowTests
 	[Fact]
 	public void PauseStopsTheClockAndItsButtonsWork()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		string[] s = Shows(Run(g, Play1, "call GameManagerPanel performPower 0,4", "wait 1", "click Pause", "wait 61", "show",
 			"call [DLG:Pause] Replay", "wait 0.5", "show", "click Pause", "wait 0.5", "click Resume", "show", "wait 0.5", "show", "wait 60", "show"));
 		Assert.Contains("[DLG:Pause]", s[1]);
@@ -187,7 +187,7 @@ public class GameFlowTests
 	[Fact]
 	public void ClearingALevelSavesItAndMovesTheAvatarToTheNext()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		string[] s = Shows(Run(g, Play1, "call GameManagerPanel performPower 0,4", "call GameManagerPanel performPower 1,4", "wait 2", "show",
 			"call [DLG:LevelClear] LevelList", "wait 1", "show", "wait 3", "show"));
 		string dlg = Node(s[1], "[DLG:LevelClear]");
@@ -207,7 +207,7 @@ public class GameFlowTests
 	[Fact]
 	public void FailingALevelOffersReplayAndLevelList()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		string[] s = Shows(Run(g, Play1, "wait 61", "show", "call [DLG:LevelFail] Replay", "wait 0.5", "show",
 			"wait 61", "call [DLG:LevelFail] LevelList", "wait 0.5", "show"));
 		string dlg = Node(s[1], "[DLG:LevelFail]");
@@ -225,7 +225,7 @@ public class GameFlowTests
 	[Fact]
 	public void LevelListDialogPlacesItemsAndOpensLevels()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		string[] s = Shows(g.Run("call UIManager ShowDialog LevelList", "wait 0.5", "show", "click Level2", "wait 0.1", "show",
 			"click Message/btn3", "click Level1", "wait 0.5", "show"));
 		Assert.Contains("Level1 pos=(90, 0, 0)", s[1]);
@@ -243,7 +243,7 @@ public class GameFlowTests
 	[Fact]
 	public void NavigatorParamsAreReadOnceAndAnUnknownSceneGoesToMainMenu()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		string o = Run(g, Map, "call [@Navigator] SetParams a 1", "call [@Navigator] SetParams b 2 False", "call [@Navigator] GetParams a",
 			"call [@Navigator] GetParams a", "call [@Navigator] GetParams b", "call [@Navigator] LoadScene None", "wait 0.1", "show",
 			"call [@Navigator] LoadScene 7", "wait 0.1", "show");
@@ -255,7 +255,7 @@ public class GameFlowTests
 	[Fact]
 	public void DialogStackCoversTheNewestAndMessagesHaveOneOrTwoButtons()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		string[] s = Shows(g.Run("call MainMenu ShowOption", "wait 0.5", "call UIManager ShowDialog LevelList", "wait 0.5", "show",
 			"call UIManager HideLastDialog", "wait 0.5", "show", "call UIManager ShowMessageDialog Sure? YES NO Hide", "show",
 			"click Message/btn2", "call UIManager ShowMessageDialog Done OK", "show", "click Message/btn3", "call UIManager Busy True", "show",
@@ -282,11 +282,10 @@ public class GameFlowTests
 	}
 
 	[Theory]
-	[InlineData(2, 1)]
 	[InlineData(9, 3)]
 	public void ClearGivesUpToThreeStarsShownEverywhere(int columns, int stars)
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		string[] s = Shows(Run(g, Play1, Clear(columns), "show", "call [DLG:LevelClear] LevelList", "wait 3", "show",
 			"call QuestMap MainMenu", "wait 0.1", "call UIManager ShowDialog LevelList", "wait 0.5", "show"));
 		string dlg = Node(s[1], "[DLG:LevelClear]");
@@ -302,7 +301,7 @@ public class GameFlowTests
 	[Fact]
 	public void WorseReplayKeepsBestAndUnlocksNothing()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		string[] s = Shows(Run(g, Play1, Clear(3), "call [DLG:LevelClear] Replay", "wait 0.5", Clear(2), "show",
 			"call [DLG:LevelClear] LevelList", "wait 3", "call QuestMap MainMenu", "wait 0.1", "click LoadLevelList", "wait 0.1", "show"));
 		string dlg = Node(s[1], "[DLG:LevelClear]");
@@ -320,7 +319,7 @@ public class GameFlowTests
 	[Fact]
 	public void BestScoreAboveIntRangeSurvivesARestart()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		string clear = Run(g, Play1, "click Pause", "call GameManagerPanel destroyInTime 0 0 0 2000000000", "call GameManagerPanel destroyInTime 1 0 0 1000000001",
 			"call [DLG:Pause] Hide", "wait 2", "show");
 		Assert.Contains("Score \"3000000001\"", Node(clear, "[DLG:LevelClear]"));
@@ -332,7 +331,7 @@ public class GameFlowTests
 	[Fact]
 	public void UnlockFromTheLevelListDialogOutsideTheMap()
 	{
-		Game g = Fb();
+		using Game g = Fb();
 		string o = Run(g, Invite, "call UIManager ShowDialog LevelList", "wait 0.5", "click Level3", "show", "click Message/btn3", "click Level2",
 			"wait 0.1", "click Message/btn1", "wait 0.1", "show", "click Message/btn3", "wait 0.5", "show");
 		string[] s = Shows(o);

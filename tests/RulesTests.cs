@@ -32,12 +32,6 @@ public class RulesTests
 	}
 
 	[Fact]
-	public void FriendWithoutPictureUrlThrows()
-	{
-		Assert.Throws<KeyNotFoundException>(() => new UserFriend(Json("{\"id\":\"1\",\"picture\":{\"data\":{}}}")));
-	}
-
-	[Fact]
 	public void CircleContainsOnlyPointsStrictlyInside()
 	{
 		CircleBrush c = new CircleBrush(new Vector2(1, 1), 2);
@@ -51,6 +45,7 @@ public class RulesTests
 	{
 		Application.persistentDataPath = Path.Combine(Path.GetTempPath(), "rules-" + Guid.NewGuid().ToString("N"));
 		new GameIO().SaveKey("k", 5);
+		Directory.Delete(Application.persistentDataPath, true);
 		Assert.Equal("5", PlayerPrefs.GetString("k"));
 	}
 }

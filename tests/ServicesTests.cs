@@ -65,7 +65,8 @@ public class ServicesTests
 	[Fact]
 	public void VerticalPieceClearsItsColumnAndNeedsThreeAlongX()
 	{
-		string o = new Game().Run(With(Level1, "call GameManagerPanel performPower 4,4", "wait 1", "show",
+		using Game g = new Game();
+		string o = g.Run(With(Level1, "call GameManagerPanel performPower 4,4", "wait 1", "show",
 			"call GameManagerPanel matchConditions 4 4 3 0", "call GameManagerPanel matchConditions 4 4 2 0"));
 		Assert.Contains("Score \"450\"", o);
 		Assert.Contains("=> True\n=> False\n", o);
@@ -74,7 +75,8 @@ public class ServicesTests
 	[Fact]
 	public void VerticalPieceMatchedClearsTheCrossAtTheSecondPosition()
 	{
-		string o = new Game().Run(With(Level1, "call GameManagerPanel powerMatched 4 4 5 4 true GameManagerPanel GameManagerPanel", "wait 2",
+		using Game g = new Game();
+		string o = g.Run(With(Level1, "call GameManagerPanel powerMatched 4 4 5 4 true GameManagerPanel GameManagerPanel", "wait 2",
 			"call GameManagerPanel performPower 5,0", "wait 1", "show"));
 		Assert.Contains("anim ARROWVH at 5,4", o);
 		Assert.Contains("Score \"750\"", o);
@@ -83,7 +85,7 @@ public class ServicesTests
 	[Fact]
 	public void NewLevelsAreOfferedDownloadedAndSaved()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		using (Serve(g, "index", "[{\"version\":2,\"level\":[26,27]}]", "lv_26", Lv(26), "lv_27", Lv(27)))
 		{
 			string[] s = Shows(g.Run("wait 0.2", "show", "click btn1", "wait 1", "show", "click btn3", "wait 0.1", "show"));
@@ -104,7 +106,7 @@ public class ServicesTests
 	[Fact]
 	public void CancelledUpdateKeepsTheVersionAndLaterCloses()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		using (Serve(g, "index", "[{\"version\":2,\"level\":[26,27]}]", "lv_26", Lv(26), "lv_27", Lv(27)))
 		{
 			string[] s = Shows(g.Run("wait 0.2", "click btn1", "call DownloadProgress CancelUpdate", "wait 0.5", "show", "click btn3", "wait 0.1", "show"));
@@ -121,7 +123,7 @@ public class ServicesTests
 	[Fact]
 	public void UpdateQueuesEveryNewerEntryAndCountsFailedLevels()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		using (Serve(g, "index", "[{\"version\":1,\"level\":[5]},{\"version\":2,\"level\":[26]},{\"version\":3,\"level\":[27,28]}]",
 			"lv_5", Lv(5), "lv_26", Lv(26), "lv_27", "[27]"))
 		{
@@ -136,15 +138,17 @@ public class ServicesTests
 	[Fact]
 	public void NoContentServerOffersNothing()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		g.Env["GAME_CONTENT_SERVER"] = "http://127.0.0.1:" + FreePort();
-		Assert.DoesNotContain("lblMessage", g.Run("wait 0.5", "show"));
+		string o = g.Run("wait 0.5", "show");
+		Assert.DoesNotContain("lblMessage", o);
+		Assert.DoesNotContain("Error:", o);
 	}
 
 	[Fact]
 	public void FacebookLoginSavesTheIdAndOpensTheInvites()
 	{
-		Game g = FbGame();
+		using Game g = FbGame();
 		string[] s = Shows(g.Run("show", "click FBLogin", "wait 1", "show"));
 		Assert.Contains("Login and play with friend!", s[0]);
 		Assert.Contains("Invite friend and get reward!", s[1]);
@@ -157,7 +161,7 @@ public class ServicesTests
 	[Fact]
 	public void RestartLogsInAndPutsUpToFourFriendsOnTheirLevels()
 	{
-		Game g = FbGame();
+		using Game g = FbGame();
 		g.Facebook("app_scores.json", "{\"data\":[" + string.Join(",", Enumerable.Range(1, 6).Select(i => "{\"score\":" + (i < 6 ? 2 : 3) + ",\"user\":{\"id\":\"200" + i + "\"}}")) + "]}");
 		File.WriteAllBytes(Path.Combine(g.Data, "ava_2002.jpg"), new byte[] { 1 });
 		g.Run("click FBLogin", "wait 1");
@@ -175,7 +179,7 @@ public class ServicesTests
 	[Fact]
 	public void OwnAvatarComesFromTheFileCache()
 	{
-		Game g = FbGame();
+		using Game g = FbGame();
 		Assert.Contains("Avatar [no image]", Block(g.Run("click FBLogin", "wait 1", "show"), "FBLogin", "Coin"));
 		File.WriteAllBytes(Path.Combine(g.Data, "ava_1001.jpg"), new byte[] { 1, 2 });
 		Assert.Contains("Avatar [image]", Block(g.Run("wait 0.5", "show"), "FBLogin", "Coin"));
@@ -184,7 +188,7 @@ public class ServicesTests
 	[Fact]
 	public void SentInviteGivesCoinsOnceAndHidesTheFriend()
 	{
-		Game g = FbGame();
+		using Game g = FbGame();
 		string[] s = Shows(g.Run("click FBLogin", "wait 1", "click Friend1", "wait 0.5", "show", "click btn3", "click Friend1", "show",
 			"click btn3", "call [DLG:InviteFriends] Refresh", "wait 0.5", "show", "click [DLG:InviteFriends]/Close", "wait 0.5", "show"));
 		Assert.Contains("Coin: 1000", s[0]);
@@ -198,7 +202,7 @@ public class ServicesTests
 	[Fact]
 	public void CancelledInviteLeavesTheRowUsable()
 	{
-		Game g = FbGame("{\"cancelled\":true}");
+		using Game g = FbGame("{\"cancelled\":true}");
 		string o = g.Run("click FBLogin", "wait 1", "click Friend1", "wait 0.5", "click Friend1", "wait 0.5", "show");
 		Assert.Equal(2, Regex.Matches(o, "cancelled").Count);
 		Assert.DoesNotContain("Cannot invite", o);
@@ -209,7 +213,7 @@ public class ServicesTests
 	[Fact]
 	public void FailedInviteGivesNothing()
 	{
-		Game g = FbGame(null);
+		using Game g = FbGame(null);
 		string o = g.Run("click FBLogin", "wait 1", "click Friend1", "wait 0.5", "show");
 		Assert.Contains("Coin: 0", o);
 		Assert.Equal("[]", g.Pref("invited_friends"));
@@ -237,7 +241,7 @@ public class ServicesTests
 					return text;
 				}
 			});
-			Game g = new Game();
+			using Game g = new Game();
 			g.Env["http_proxy"] = "http://127.0.0.1:" + ((IPEndPoint)proxy.LocalEndpoint).Port;
 			string o = LevelList(g, "wait 0.5");
 			string text = await request.WaitAsync(System.TimeSpan.FromSeconds(10));
@@ -252,7 +256,8 @@ public class ServicesTests
 	[Fact]
 	public void LevelDetailPanelShowsTheLevelAndLoadsItsScene()
 	{
-		string[] s = Shows(LevelList(new Game(), "call AnimController LevelSelectFaceIn 3 msg 1500 2", "click ButtonController/Hint", "show",
+		using Game g = new Game();
+		string[] s = Shows(LevelList(g, "call AnimController LevelSelectFaceIn 3 msg 1500 2", "click ButtonController/Hint", "show",
 			"call AnimController LevelSelectFaceIn 3 m 1 0", "click ButtonController/Close", "show", "click ButtonController/Hint", "show",
 			"call AnimController LoadGamePlay", "wait 0.4", "show", "wait 0.2", "show"));
 		Assert.Contains("AnimController playing=LevelInfoFaceOut", s[0]);
@@ -272,7 +277,8 @@ public class ServicesTests
 	[Fact]
 	public void SceneButtonsLoadTheirScenes()
 	{
-		string[] s = Shows(LevelList(new Game(), "show", "call AnimController LevelSelectFaceIn 3 m 1 1", "click ReloadGame", "wait 0.1", "show",
+		using Game g = new Game();
+		string[] s = Shows(LevelList(g, "show", "call AnimController LevelSelectFaceIn 3 m 1 1", "click ReloadGame", "wait 0.1", "show",
 			"click LoadMenu", "wait 0.1", "show", "click LoadLevelList", "wait 0.1", "click LoadThisLevel", "wait 0.1", "show",
 			"click LoadLevelList", "wait 0.1", "click LoadLevelList", "wait 0.1", "show", "click 1", "wait 0.1", "show"));
 		Assert.Contains("Text \"1\"", s[0]);
@@ -283,7 +289,8 @@ public class ServicesTests
 	[Fact]
 	public void LevelListEffectsPlay()
 	{
-		string[] s = Shows(LevelList(new Game(), "show", "call ComboPopUp displayCombo Nice", "wait 0.2", "show", "wait 1", "show",
+		using Game g = new Game();
+		string[] s = Shows(LevelList(g, "show", "call ComboPopUp displayCombo Nice", "wait 0.2", "show", "wait 1", "show",
 			"click MoreFriends", "wait 0.5", "show", "click MoreFriends", "wait 0.5", "show"));
 		Assert.Contains("Sparkle", s[0]);
 		Assert.DoesNotContain("Sparkle", s[1]);
@@ -299,7 +306,7 @@ public class ServicesTests
 	[Fact]
 	public void BackgroundScaleFollowsTheAspectRatio()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		g.Env["GAME_SCREEN"] = "1024x768";
 		Assert.Contains("Background scale=(18, 18, 1)", LevelList(g, "show"));
 		g.Env["GAME_SCREEN"] = "1920x1080";
@@ -309,7 +316,7 @@ public class ServicesTests
 	[Fact]
 	public void MusicButtonFlipsTheStoredSetting()
 	{
-		Game g = new Game();
+		using Game g = new Game();
 		LevelList(g, "click Music");
 		Assert.Equal("0", g.Pref("bgm"));
 		LevelList(g, "click Music");
@@ -319,7 +326,8 @@ public class ServicesTests
 	[Fact]
 	public void UnlockEffectGoesAfterItsLifetime()
 	{
-		string[] s = Shows(new Game().Run(With(Level1, "call GameManagerPanel powerMatched 4 4 5 4 true GameManagerPanel GameManagerPanel", "wait 1",
+		using Game g = new Game();
+		string[] s = Shows(g.Run(With(Level1, "call GameManagerPanel powerMatched 4 4 5 4 true GameManagerPanel GameManagerPanel", "wait 1",
 			"click [DLG:LevelClear]/LevelList", "wait 0.5", "show", "wait 2", "show")));
 		Assert.Contains("UnlockFX", s[0]);
 		Assert.DoesNotContain("UnlockFX", s[1]);
