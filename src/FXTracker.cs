@@ -24,7 +24,8 @@ public class FXTracker : MonoBehaviour
 	void Awake(){
 		// Found once by the object name "Sound Buttons"; renaming that object disables every
 		// tracker.
-		myMaster = GameObject.Find("Sound Buttons").GetComponent<FXToggle>();
+		GameObject master = GameObject.Find("Sound Buttons");
+		myMaster = master == null ? null : master.GetComponent<FXToggle>();
 		if(myMaster == null){
 			Debug.Log ("You changed the \"Sound Button\" game object! revise the FXTracker script!");
 			isScriptBroken = true;

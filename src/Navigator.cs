@@ -8,7 +8,7 @@ using UnityEngine;
 public class Navigator: Singleton<Navigator>
 {
 	/// <summary>
-	/// Holds scenes entered with refer set, for BackScene to return to; created on first use.
+	/// Holds the scenes left by loads with refer set, for BackScene to return to; created on first use.
 	/// </summary>
 	private Stack<SceneType> navigations;						//Refer scene
 	private SceneType currentScene;								//Current exported scene
@@ -61,6 +61,7 @@ public class Navigator: Singleton<Navigator>
 			Application.LoadLevel (scene.ToString ());
 			if(refer)
 				Refer (CurrentScene, scene);
+			CurrentScene = scene;
 		} else {
 			Application.LoadLevel(SceneType.MainMenu.ToString());
 		}
@@ -90,6 +91,7 @@ public class Navigator: Singleton<Navigator>
 			Application.LoadLevel (scene.ToString ());
 			if(refer)
 				Refer (CurrentScene, scene);
+			CurrentScene = scene;
 		} else {
 			Application.LoadLevel(SceneType.MainMenu.ToString());
 		}
@@ -103,7 +105,7 @@ public class Navigator: Singleton<Navigator>
 	{
 		// Ignores its argument and returns to the scene on top of the stack. An empty stack makes
 		// Peek throw.
-		LoadScene (GetRefer (true));
+		LoadScene (GetRefer (true), false);
 	}
 
 	/// <summary>
@@ -119,7 +121,7 @@ public class Navigator: Singleton<Navigator>
 		if (from == to)
 			return;
 
-		navigations.Push (to);
+		navigations.Push (from);
 	}
 
 	/// <summary>

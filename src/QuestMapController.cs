@@ -75,9 +75,9 @@ public class QuestMapController : MonoBehaviour {
 			if(users == null)
 				users = new List<UserLevel>();
 			// Up to four friends are shown per level; empty slots are hidden through Set with an
-			// empty id.
+			// empty id. Levels beyond the placed items are skipped here too.
 			for(var j = 0; j < 4; j++) {
-				if(j < users.Count)
+				if(j < users.Count && i < levelItems.Length)
 					levelItems[i].friendAvars[j].Set(users[j].FacebookId);
 				else {
 					if(i < levelItems.Length)

@@ -14,7 +14,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	/// Instance this instance.
 	/// </summary>
 	public static T Instance {
-		// Once any instance of T is destroyed, this returns null for that T from then on.
+		// Once the application quits, this returns null, so nothing new is made while it closes.
 		get {
 			if(applicationIsQuitting) {
 				return null;
@@ -52,9 +52,8 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
 	#endregion
 
 	#region Destroy singleton
-	public void OnDestroy()
+	public void OnApplicationQuit()
 	{
-		// Runs on every destroy, including scene changes, not only on quit.
 		applicationIsQuitting = true;
 	}
 	#endregion

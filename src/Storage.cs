@@ -124,7 +124,7 @@ public class Storage : Singleton<Storage> {
 	public void StorageLevelStruct(LevelStruct lv)
 	{
 		string _key = "lv_src_" + lv.Id.ToString();
-		if(PlayerPrefs.HasKey(lv.Id.ToString()) == false)
+		if(PlayerPrefs.HasKey(_key) == false)
 		{
 			PlayerPrefs.SetString(_key, lv.Serialize());
 			PlayerPrefs.Save();

@@ -55,6 +55,7 @@ public class UILevelClear : UIDialogBase {
             curScore = stepScore;
             lblScore.text = curScore.ToString();
         }
+        lblScore.text = score.ToString();
     }
 
     IEnumerator CountScore(long target)

@@ -15,8 +15,7 @@ public class AnimController : MonoBehaviour {
 	public int numberScene;
 	
 	/// <summary>
-	/// star sets that many of the three sprites to yellow, so it must not exceed the array length;
-	/// when star is positive the remaining sprites keep their current sprite.
+	/// star sets that many of the three sprites to yellow and the rest to gray.
 	/// </summary>
 	public void LevelSelectFaceIn(int level, string strRequest, string strTarget, int star) {
 		animLevelSelect.Play("LevelDetailFaceIn");
@@ -24,8 +23,8 @@ public class AnimController : MonoBehaviour {
 		this.numberScene = level;
 
 		if(star > 0) {
-			for(int i = 0; i < star; i++)
-				stars[i].spriteName = "star_yellow";
+			for(int i = 0; i < 3; i++)
+				stars[i].spriteName = i < star ? "star_yellow" : "star_gray";
 		} else {
 			for(int i = 0; i < 3; i++)
 				stars[i].spriteName = "star_gray";

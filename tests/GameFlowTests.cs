@@ -88,7 +88,9 @@ public class GameFlowTests
 	[Fact]
 	public void LevelMapShowsOpenLevelsAvatarAndFriends()
 	{
-		using Game g = Fb("{\"data\":[{\"score\":\"2\",\"user\":{\"id\":\"2001\"}}]}");
+		using Game g = Fb("{\"data\":[{\"score\":\"2\",\"user\":{\"id\":\"2001\"}},{\"score\":\"26\",\"user\":{\"id\":\"2002\"}}]}");
+		// Level 26 is open but has no item on the map.
+		System.IO.File.WriteAllText(System.IO.Path.Combine(g.Data, "prefs.json"), "{\"max\":26}");
 		string[] s = Shows(g.Run("click FBLogin", "wait 1", "call [DLG:InviteFriends] Hide", "wait 0.5", "call MainMenu LevelList", "wait 0.5", "show",
 			"call QuestMap MainMenu", "wait 0.1", "show"));
 		string one = Node(s[1], "1"), two = Node(s[1], "2");
@@ -250,6 +252,11 @@ public class GameFlowTests
 		Assert.Contains("=> 1\n=> \n=> 2\n", o);
 		Assert.StartsWith("Quest", Shows(o)[1]);
 		Assert.StartsWith("MainMenu", Shows(o)[2]);
+		// Back returns to the scene left, one step at a time; a reload adds no step.
+		string[] back = { "call [@Navigator] BackScene None", "wait 0.1", "show" };
+		string[] s = Shows(Run(g, Map, "call [@Navigator] LoadScene Quest", "call [@Navigator] LoadScene MainMenu", "wait 0.1",
+			"call [@Navigator] LoadScene Quest", "wait 0.1", back, back, back));
+		Assert.Equal(new[] { "MainMenu", "Quest", "Quest" }, s.Skip(1).Select(x => x.Split('\n')[0]));
 	}
 
 	[Fact]

@@ -257,7 +257,7 @@ public class ServicesTests
 	public void LevelDetailPanelShowsTheLevelAndLoadsItsScene()
 	{
 		using Game g = new Game();
-		string[] s = Shows(LevelList(g, "call AnimController LevelSelectFaceIn 3 msg 1500 2", "click ButtonController/Hint", "show",
+		string[] s = Shows(LevelList(g, "call AnimController LevelSelectFaceIn 5 m 1 3", "call AnimController LevelSelectFaceIn 3 msg 1500 2", "click ButtonController/Hint", "show",
 			"call AnimController LevelSelectFaceIn 3 m 1 0", "click ButtonController/Close", "show", "click ButtonController/Hint", "show",
 			"call AnimController LoadGamePlay", "wait 0.4", "show", "wait 0.2", "show"));
 		Assert.Contains("AnimController playing=LevelInfoFaceOut", s[0]);
@@ -267,7 +267,7 @@ public class ServicesTests
 		Assert.Contains("Target \"1500\"", s[0]);
 		Assert.Contains("Label \"msg\"", s[0]);
 		Assert.Contains("Star2 sprite=star_yellow", s[0]);
-		Assert.DoesNotContain("Star3 sprite=star_yellow", s[0]);
+		Assert.Contains("Star3 sprite=star_gray", s[0]);
 		Assert.Contains("Star1 sprite=star_gray", s[1]);
 		Assert.DoesNotContain("Label \"m\"", s[1]);
 		Assert.StartsWith("scene LevelList", s[3]);
