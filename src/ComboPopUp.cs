@@ -6,12 +6,12 @@ public class ComboPopUp : MonoBehaviour
 	
 	public GameObject[] comboParticle;
 	
-	Vector3 scale1, scale2, scale3, scale4;
+	Vector3 hiddenScale, overshootScale, undershootScale, restScale;
 	void Start () {
-		scale1 = new Vector3(0,0,0);
-		scale2 = new Vector3(3.4f,3.4f,3.4f);
-		scale3 = new Vector3(2.8f,2.8f,2.8f);
-		scale4 = new Vector3(3,3,3);
+		hiddenScale = new Vector3(0,0,0);
+		overshootScale = new Vector3(3.4f,3.4f,3.4f);
+		undershootScale = new Vector3(2.8f,2.8f,2.8f);
+		restScale = new Vector3(3,3,3);
 	}
 	
 	/// <summary>
@@ -42,14 +42,14 @@ public class ComboPopUp : MonoBehaviour
 			// Stops the previous run's tweens so they don't fight the new ones.
 			iTween.Stop(popUp);
 			
-			iTween.ScaleTo(popUp,scale2,0.18f);
+			iTween.ScaleTo(popUp,overshootScale,0.18f);
 			yield return new WaitForSeconds(0.18f);
-			iTween.ScaleTo(popUp,scale3,0.2f);
+			iTween.ScaleTo(popUp,undershootScale,0.2f);
 			yield return new WaitForSeconds(0.2f);
-			iTween.ScaleTo(popUp,scale4,0.25f);
+			iTween.ScaleTo(popUp,restScale,0.25f);
 			// Waits 0.4s for a 0.25s tween, holding at scale 3 for 0.15s before shrinking.
 			yield return new WaitForSeconds(0.4f);
-			iTween.ScaleTo(popUp,scale1,0.4f);
+			iTween.ScaleTo(popUp,hiddenScale,0.4f);
 		}
 	}
 }
