@@ -50,8 +50,7 @@ public class ContentSyncManager : Singleton<ContentSyncManager>
 
 		// The asset text is a URL that returns a JSON list of entries, each holding a version and
 		// a level list.
-		var cfg = server.text;
-		WWW w = new WWW(cfg);
+		WWW w = new WWW(server.text);
 		yield return w;
 		if(string.IsNullOrEmpty(w.error)) {
 			var versionList = MiniJSON.Json.Deserialize(w.text) as List<object>;

@@ -21,7 +21,7 @@ public class Navigator: Singleton<Navigator>
 		private set { currentScene = value; }
 	}
 
-	public string CurrrentSceneName
+	public string CurrentSceneName
 	{
 		get { return Application.loadedLevelName; }
 	}

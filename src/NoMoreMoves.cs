@@ -5,8 +5,6 @@ public class NoMoreMoves : MonoBehaviour
 	void Start ()
 	{
 		// Doubles x and y but keeps z, e.g. (1,1,1) becomes (2,2,1).
-		Vector3 temp = Vector3.Scale(gameObject.transform.localScale, new Vector3(2f,2f,1f));
-
-		LeanTween.scale(gameObject, temp, 0.5f, new object[]{"ease", LeanTweenType.easeOutBounce});
+		LeanTween.scale(gameObject, Vector3.Scale(gameObject.transform.localScale, new Vector3(2f,2f,1f)), 0.5f, new object[]{"ease", LeanTweenType.easeOutBounce});
 	}
 }

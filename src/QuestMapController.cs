@@ -120,7 +120,7 @@ public class QuestMapController : MonoBehaviour {
 		var curLv = Storage.Instance.UserInfo.CurLevel;
 		var areaI = curLv / 5;
 		if (areaI <= focusAreas.Length - 1) {
-			SpringPanel.Begin(panel, focusAreas [areaI], 8f);;
+			SpringPanel.Begin(panel, focusAreas [areaI], 8f);
 		}
 	}
 
@@ -182,7 +182,7 @@ public class QuestMapController : MonoBehaviour {
 	/// </summary>
 	public static void UnlockLastedLevel()
 	{
-		var leverToUpdate = Storage.Instance.UserInfo.CurLevel - 1;
-		instance.levelItems [leverToUpdate].Show (leverToUpdate + 1);
+		var levelToUpdate = Storage.Instance.UserInfo.CurLevel - 1;
+		instance.levelItems [levelToUpdate].Show (levelToUpdate + 1);
 	}
 }

@@ -18,8 +18,7 @@ public class UILevelClear : UIDialogBase {
         // The dialog depends on a GameManagerPanel object in the scene, which it uses for sound.
         gm = GameObject.Find("GameManagerPanel").GetComponent<GameManager>();
 
-        Dictionary<string, object> certainParams = UIManager.GetUIParams(parameters);
-        StartCoroutine("ResultAnimation", certainParams);
+        StartCoroutine("ResultAnimation", UIManager.GetUIParams(parameters));
     }
 
 

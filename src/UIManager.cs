@@ -62,8 +62,7 @@ public class UIManager : Singleton<UIManager> {
     /// </summary>
     public static void ShowMessageDialog(string message, string btnLeft, string btnRight, string callback1, string callback2 = "")
     {
-        GameObject scene = Camera.main.gameObject;
-        GameObject dlg = NGUITools.AddChild(scene, Singleton<UIManager>.Instance.dialog, DialogType.Message.ToString());
+        GameObject dlg = NGUITools.AddChild(Camera.main.gameObject, Singleton<UIManager>.Instance.dialog, DialogType.Message.ToString());
         Singleton<UIManager>.Instance.dialogScr = dlg.GetComponent<UIMessageDialog>();
         Singleton<UIManager>.Instance.dialogScr.Show(btnLeft, btnRight, message, callback1, callback2);
         Singleton<UIManager>.Instance.curDialogs.Push(dlg);
@@ -71,8 +70,7 @@ public class UIManager : Singleton<UIManager> {
 
     public static void ShowMessageDialog(string message, string button, string callback = "")
     {
-        GameObject scene = Camera.main.gameObject;
-        GameObject dlg = NGUITools.AddChild(scene, Singleton<UIManager>.Instance.dialog, DialogType.Message.ToString());
+        GameObject dlg = NGUITools.AddChild(Camera.main.gameObject, Singleton<UIManager>.Instance.dialog, DialogType.Message.ToString());
         Singleton<UIManager>.Instance.dialogScr = dlg.GetComponent<UIMessageDialog>();
         Singleton<UIManager>.Instance.dialogScr.Show(button, message, callback);
         Singleton<UIManager>.Instance.curDialogs.Push(dlg);
@@ -206,26 +204,26 @@ public class UIManager : Singleton<UIManager> {
     /// Arguments are read as key and value pairs. An odd count returns null, and a repeated key
     /// keeps its last value; for example, ("a",1,"a",2) gives a=2.
     /// </summary>
-    public static object Parameterize(params object[] paramertes)
+    public static object Parameterize(params object[] parameters)
     {
         Dictionary<string, object> result = new Dictionary<string, object>();
 
-        if (paramertes.Length % 2 != 0)
+        if (parameters.Length % 2 != 0)
         {
             Debug.Log("Bad parameters");
             return null;
         }
         
 
-        for (int i  = 0; i <= paramertes.Length - 2;i += 2)
+        for (int i  = 0; i <= parameters.Length - 2;i += 2)
         {
-            if (result.ContainsKey(paramertes[i].ToString()))
+            if (result.ContainsKey(parameters[i].ToString()))
             {
-                result[paramertes[i].ToString()] = paramertes[i + 1];
+                result[parameters[i].ToString()] = parameters[i + 1];
             }
             else
             {
-                result.Add(paramertes[i].ToString(), paramertes[i + 1]);
+                result.Add(parameters[i].ToString(), parameters[i + 1]);
             }
         }
 
@@ -239,8 +237,7 @@ public class UIManager : Singleton<UIManager> {
     {
         try
         {
-            Dictionary<string, object> result = parameters as Dictionary<string, object>;
-            return result;
+            return parameters as Dictionary<string, object>;
         }
         catch
         {
