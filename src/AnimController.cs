@@ -22,13 +22,8 @@ public class AnimController : MonoBehaviour {
 		LevelName.text = "Level "+level.ToString();
 		this.numberScene = level;
 
-		if(star > 0) {
-			for(int i = 0; i < 3; i++)
-				stars[i].spriteName = i < star ? "star_yellow" : "star_gray";
-		} else {
-			for(int i = 0; i < 3; i++)
-				stars[i].spriteName = "star_gray";
-		}
+		for(int i = 0; i < 3; i++)
+			stars[i].spriteName = i < star ? "star_yellow" : "star_gray";
 
 		lblTarget.text = strTarget;
 		lblMessage.text = strRequest;
